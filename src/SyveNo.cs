@@ -59,7 +59,7 @@ public class SyveNo
     {
         // Each source folder gets a folder of the same name under the target, so the output
         // mirrors the source tree.
-        string currentTargetDirectory = Path.Combine(targetDirectory, Path.GetFileName(sourceDirectory));
+        string currentTargetDirectory = Path.Combine(targetDirectory, Path.GetFileName(sourceDirectory.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar)));
         if (!Directory.Exists(currentTargetDirectory))
         {
             Directory.CreateDirectory(currentTargetDirectory);
@@ -140,5 +140,6 @@ FullsizeImage.RotateFlip(RotateFlipType.Rotate180FlipNone);
 
     // Save resized picture
     NewImage.Save(NewFile, System.Drawing.Imaging.ImageFormat.Jpeg);
+    NewImage.Dispose();
 }
 } 
