@@ -22,21 +22,21 @@ public class SyveNo
         }
 
 
-        foreach (String filePath in args)
+        foreach (String path in args)
         {
-            if (File.Exists(filePath))
+            if (File.Exists(path))
             {
                 // This path is a file
-                ProcessFile(filePath, resizedDirectory);
+                ProcessFile(path, resizedDirectory);
             }
-            else if (Directory.Exists(filePath))
+            else if (Directory.Exists(path))
             {
                 // This path is a directory
-                ProcessDirectory(filePath, resizedDirectory);
+                ProcessDirectory(path, resizedDirectory);
             }
             else
             {
-                Console.WriteLine("Error: {0} is not a valid file or directory.", filePath);
+                Console.WriteLine("Error: {0} is not a valid file or directory.", path);
             }
         }
 
