@@ -111,7 +111,6 @@ FullsizeImage = System.Drawing.Image.FromFile(OriginalFile);
 FullsizeImage.RotateFlip(RotateFlipType.Rotate180FlipNone);
 FullsizeImage.RotateFlip(RotateFlipType.Rotate180FlipNone);
  
-    // Prevent using images internal thumbnail
 
 
     if (OnlyResizeIfWider)
